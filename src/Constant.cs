@@ -142,6 +142,11 @@ public class Constant : MonoBehaviour {
 	}
 
 	public void openBanner(){
+		AndroidJavaClass jo = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject jy = jo.GetStatic<AndroidJavaObject> ("currentActivity");
+		if(jy != null){
+			jy.Call ("openBanner");
+		}
 	}
 	
 	public void destroyBanner(){

@@ -393,8 +393,7 @@ public class PlayerController : MonoBehaviour {
 			GamePause();
 		}
 		
-		// Number keys jump straight to a level; GetKey reloads every fixed step while held. Key 6
-		// selects index 5, beyond the five-entry level arrays.
+		// Number keys 1-5 jump straight to the five levels; GetKey reloads every fixed step while held.
 		if(Input.GetKey(KeyCode.Alpha1)){
 			GameGlobalInfo.GlobalInfo.selLevelNo = 0;
 			Application.LoadLevel("GamePlay");
@@ -415,10 +414,6 @@ public class PlayerController : MonoBehaviour {
 		
 		if(Input.GetKey(KeyCode.Alpha5)){
 			GameGlobalInfo.GlobalInfo.selLevelNo = 4;
-			Application.LoadLevel("GamePlay");
-		}
-		if(Input.GetKey(KeyCode.Alpha6)){
-			GameGlobalInfo.GlobalInfo.selLevelNo = 5;
 			Application.LoadLevel("GamePlay");
 		}
 	}
