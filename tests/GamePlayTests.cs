@@ -66,7 +66,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void ADashLastsItsSecondsAndAJumpItsClip()
+	public void ADashLastsItsSecondsTheVoiceSoundsAndAJumpLastsItsClip()
 	{
 		var p = Level(0).player;
 		Input.SetKey(KeyCode.UpArrow, true);
@@ -75,6 +75,8 @@ public class GamePlayTests : HostTest
 		Frames(1);
 		Assert.Equal((6 * 3500 * 0.125f, 1f), (p.transform.position.z, p.playerAnimation["PlayerWalk"].speed));
 
+		p.OnPlayerVoice();
+		Assert.Same(p.playerVoice, p.gameAudioSource.oneShot);
 		p.Jump();
 		Frames(7);
 		Assert.True(p.playerAnimation.IsPlaying("Jump"));
