@@ -381,7 +381,7 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	public void quitNoButtonPress(){
-    	Time.timeScale = 1.0f;
+    	FadeOutScreen();
 		exitWin.SetActive(false);
 	}
 	

@@ -228,11 +228,12 @@ public class GamePlayTests : HostTest
 		Assert.Equal((1f, false, true, true), (Time.timeScale, p.pauseWin.activeSelf, p.gameAudioSource.isPlaying, p.myTouchController.gameObject.activeSelf));
 		Assert.Equal(0f, p.fadePlane.renderer.material.color.a);
 
+		p.GamePause();
 		p.ShowExit();
 		Assert.True(p.exitWin.activeSelf);
-		Time.timeScale = 0;
 		p.quitNoButtonPress();
-		Assert.Equal((false, 1f), (p.exitWin.activeSelf, Time.timeScale));
+		Assert.Equal((false, 1f, true, true), (p.exitWin.activeSelf, Time.timeScale, p.gameAudioSource.isPlaying, p.myTouchController.gameObject.activeSelf));
+		Assert.Equal((true, 0f), (p.uiControlls.activeSelf, p.fadePlane.renderer.material.color.a));
 		p.quitYesButtonPress();
 		Assert.True(Application.quitAsked);
 	}
