@@ -15,8 +15,8 @@ public class LocalizationManager
 	//语言  
 	public string language = "zh";
 	private static LocalizationManager _instance;  
-	Dictionary<string, string> dic1 = new Dictionary<string, string>();
-	Dictionary<string, string>dic2 = new Dictionary<string, string>();
+	Dictionary<string, string> chineseTexts = new Dictionary<string, string>();
+	Dictionary<string, string>englishTexts = new Dictionary<string, string>();
 	
 	public LocalizationManager(){
 		TextAsset lang = Resources.Load<TextAsset>(mytextlang);
@@ -32,8 +32,8 @@ public class LocalizationManager
 				continue;
 			}
 			string[] parts = line.Split('=');
-			dic1.Add (parts[0], parts[1]);
-			dic2.Add (parts[0], parts[2]);
+			chineseTexts.Add (parts[0], parts[1]);
+			englishTexts.Add (parts[0], parts[2]);
 		}
 	}
 	 
@@ -68,19 +68,19 @@ public class LocalizationManager
 		// Any language other than "zh" reads the English column.
 		if (language == chinese)
 		{
-			if (dic1.ContainsKey (key) == false) {
+			if (chineseTexts.ContainsKey (key) == false) {
 				return null;
 			}
 			string value =null;		
-			dic1.TryGetValue (key,out value);
+			chineseTexts.TryGetValue (key,out value);
 			return value;
 		}
 		else{
-			if (dic2.ContainsKey(key) == false) {
+			if (englishTexts.ContainsKey(key) == false) {
 				return null;
 			}
 			string value =null;		
-			dic2.TryGetValue (key,out value);
+			englishTexts.TryGetValue (key,out value);
 			return value;
 		}
 	}
