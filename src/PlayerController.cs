@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour {
 	float spd;
 	
 	CharacterController charact;
-	RaycastHit hit_0;
+	RaycastHit hit;
 	
 	void Start(){
 		// Marker size scales with screen width only, so aspect ratio does not distort the icon.
@@ -74,7 +74,6 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	public void StartLevel(){
-		int i = 0;
 		GameGlobalInfo.GlobalInfo.gameState = GameGlobalInfo.GlobalInfo.enumGameState.Ingame;
 		GameGlobalInfo.GlobalInfo.groundFlag = false;
 		// isSound 0 means sound on; an unset key also reads 0, so sound defaults to on.
@@ -183,7 +182,7 @@ public class PlayerController : MonoBehaviour {
 	void Update(){
 		// When a Block_R object lies within 2 units to the right, the player backs off and skips
 		// steering for this frame.
-		if(Physics.Raycast(transform.position, transform.TransformDirection(1, 0, 0), out hit_0, 2) && hit_0.collider.tag == "Block_R"){
+		if(Physics.Raycast(transform.position, transform.TransformDirection(1, 0, 0), out hit, 2) && hit.collider.tag == "Block_R"){
 			transform.Translate(-Vector3.forward*3*Time.deltaTime);
 			return;
 		}
