@@ -348,8 +348,8 @@ public class PlayerController : MonoBehaviour {
     	Time.timeScale = 0.0f;
 		myTouchController.gameObject.SetActive(false);
 		uiControlls.SetActive(false);   
-		// runSeconds (0.7) doubles here as the dim amount, matching KillScript's 0.7.
-		fadePlane.renderer.material.color = Color.Lerp(Color.clear, Color.black, runSeconds);   
+		// Dims the screen to 70% black while paused, as KillScript does.
+		fadePlane.renderer.material.color = Color.Lerp(Color.clear, Color.black, 0.7f);   
 		gameAudioSource.Stop();
 	}
 	
