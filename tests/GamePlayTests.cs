@@ -3,7 +3,7 @@ using GameGlobalInfo;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-15: a level of GamePlay, built as the example builds it, and the scripts beside it.
+// A level of GamePlay, built as the example builds it, and the scripts beside it.
 public class GamePlayTests : HostTest
 {
 	static GlobalInfo.enumGameState State { get { return GlobalInfo.gameState; } }

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-7 and 16: the start screens, the menu, the language, the channel SDK and the inventory.
+// The start screens, the menu, the language, the channel SDK and the inventory.
 public class ScreenTests : HostTest
 {
 	[Fact]

@@ -148,7 +148,7 @@ namespace UnityEngine
 		public static int frameCount;
 	}
 
-	public enum KeyCode { UpArrow, Escape, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6 }
+	public enum KeyCode { UpArrow, Escape, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
 
 	public static class Input
 	{
